@@ -1,0 +1,18 @@
+/*
+ * Registers the bottom-matching validator as one of the game's preview validators, created once
+ * per game context.
+ */
+using Bindito.Core;
+using Timberborn.BlockSystem;
+
+namespace Timberborn.BottomMatching
+{
+    [Context("Game")]
+    internal class BottomMatchingConfigurator : global::Bindito.Core.Configurator
+    {
+        protected override void Configure()
+        {
+            this.MultiBind<global::Timberborn.BlockSystem.IPreviewsValidator>().To<global::Timberborn.BottomMatching.BottomMatchingPrefabPreviewsValidator>().AsSingleton();
+        }
+    }
+}
