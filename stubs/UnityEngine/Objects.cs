@@ -1,0 +1,74 @@
+/*
+ * Stand-in for the engine's object model: objects that test true while they exist, game objects
+ * that hold their components, and components that find their siblings.
+ */
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+  public class Object
+  {
+    public static implicit operator bool(Object obj) => obj is not null;
+  }
+
+  public class GameObject : Object
+  {
+    private readonly List<Component> _components = new();
+
+    public GameObject() => transform = AddComponent<Transform>();
+
+    public Transform transform { get; }
+
+    public bool activeSelf { get; private set; } = true;
+
+    public void SetActive(bool value) => activeSelf = value;
+
+    public T AddComponent<T>() where T : Component, new()
+    {
+      T component = new() { gameObject = this };
+      _components.Add(component);
+      return component;
+    }
+
+    public T GetComponent<T>() => _components.OfType<T>().FirstOrDefault();
+  }
+
+  public class Component : Object
+  {
+    public GameObject gameObject { get; internal set; }
+
+    public T GetComponent<T>() => gameObject.GetComponent<T>();
+  }
+
+  public class Behaviour : Component
+  {
+    public bool enabled { get; set; } = true;
+  }
+
+  public class MonoBehaviour : Behaviour
+  {
+  }
+
+  public class Transform : Component
+  {
+    public Vector3 localPosition { get; private set; }
+
+    public Quaternion localRotation { get; private set; }
+
+    public void SetLocalPositionAndRotation(Vector3 position, Quaternion rotation)
+    {
+      localPosition = position;
+      localRotation = rotation;
+    }
+  }
+
+  public class Texture2D : Object
+  {
+  }
+
+  [System.AttributeUsage(System.AttributeTargets.Field)]
+  public class SerializeField : System.Attribute
+  {
+  }
+}
