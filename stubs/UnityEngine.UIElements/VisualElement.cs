@@ -15,7 +15,7 @@ namespace UnityEngine.UIElements
 
     private readonly HashSet<string> _classList = new();
 
-    private readonly List<(Type EventType, Delegate Callback)> _callbacks = new();
+    private readonly List<(Type EventType, Action<EventBase> Callback)> _callbacks = new();
 
     public string name { get; set; }
 
@@ -57,13 +57,13 @@ namespace UnityEngine.UIElements
     public bool ClassListContains(string className) => _classList.Contains(className);
 
     public void RegisterCallback<TEventType>(EventCallback<TEventType> callback) where TEventType : EventBase =>
-        _callbacks.Add((typeof(TEventType), callback));
+        _callbacks.Add((typeof(TEventType), evt => callback((TEventType)evt)));
 
     public void SendEvent(EventBase evt)
     {
       foreach (var (eventType, callback) in _callbacks.Where(entry => entry.EventType == evt.GetType()).ToList())
       {
-        callback.DynamicInvoke(evt);
+        callback(evt);
       }
     }
   }
