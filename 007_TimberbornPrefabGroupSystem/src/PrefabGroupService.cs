@@ -4,6 +4,7 @@
  */
 using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 using Timberborn.AssetSystem;
 using Timberborn.BlueprintSystem;
 using Timberborn.SingletonSystem;
@@ -32,6 +33,19 @@ namespace Timberborn.PrefabGroupSystem
       _assetLoader = assetLoader;
       // Enumerates the injected sequence once, so later reads see a fixed set of providers.
       _prefabGroupProviders = prefabGroupProviders.ToImmutableArray();
+    }
+
+    /// <summary>
+    /// Loads every path of the group specs whose id one of the providers names.
+    /// </summary>
+    public void Load()
+    {
+      HashSet<string> groupIds = _prefabGroupProviders.SelectMany(provider => provider.GetPrefabGroups()).ToHashSet();
+      AllPrefabs = _specService.GetSpecs<PrefabGroupSpec>()
+        .Where(spec => groupIds.Contains(spec.Id))
+        .SelectMany(spec => spec.Paths)
+        .Select(LoadPrefab)
+        .ToImmutableArray();
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 /*
- * Stand-in for the engine's object model: objects that test true while they exist, game objects
- * that hold their components, and components that find their siblings.
+ * Stand-in for the engine's object model: named objects that test true while they exist, game
+ * objects that hold their components, components that find their siblings, and transforms that
+ * know their parent.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -9,6 +10,8 @@ namespace UnityEngine
 {
   public class Object
   {
+    public string name { get; set; }
+
     public static implicit operator bool(Object obj) => obj is not null;
   }
 
@@ -38,6 +41,8 @@ namespace UnityEngine
   {
     public GameObject gameObject { get; internal set; }
 
+    public Transform transform => gameObject.transform;
+
     public T GetComponent<T>() => gameObject.GetComponent<T>();
   }
 
@@ -52,6 +57,8 @@ namespace UnityEngine
 
   public class Transform : Component
   {
+    public Transform parent { get; set; }
+
     public Vector3 localPosition { get; private set; }
 
     public Quaternion localRotation { get; private set; }
