@@ -1,7 +1,8 @@
 /*
  * Stand-in for the game's dependency-injection container front: configurators bind types, and the
  * bindings are handed on to a Microsoft.Extensions.DependencyInjection service collection. Every
- * binding of a type is kept, so a multi-bound type resolves as IEnumerable<T>.
+ * binding of a type is kept, so a multi-bound type resolves as IEnumerable<T>. A type bound to an
+ * implementation that is bound itself shares that implementation's instance.
  */
 using System;
 using Microsoft.Extensions.DependencyInjection;
@@ -35,7 +36,7 @@ namespace Bindito.Core
 
     public Binding<T> To<TImplementation>() where TImplementation : T
     {
-      _factory = provider => ActivatorUtilities.CreateInstance<TImplementation>(provider);
+      _factory = provider => provider.GetService(typeof(TImplementation)) ?? ActivatorUtilities.CreateInstance<TImplementation>(provider);
       return this;
     }
 

@@ -1,10 +1,13 @@
 /*
- * Stand-in for the game's dev menu, soil moisture contract, loading steps and terrain physics. A
- * dev module definition keeps the named methods added to it. Entity post-loaders run after the
- * entities are loaded; the terrain physics post-loader only records that it validated the map.
+ * Stand-in for the game's dev menu, soil moisture simulation, loading steps and terrain physics. A
+ * dev module definition keeps the named methods added to it. The soil moisture simulation only
+ * counts the steps it has run since its last reset. Entity post-loaders run after the entities are
+ * loaded; the terrain physics post-loader only records that it validated the map.
  */
 using System;
 using System.Collections.Generic;
+using Bindito.Core;
+using Timberborn.SimulationSystem;
 
 namespace Timberborn.Debugging
 {
@@ -52,6 +55,25 @@ namespace Timberborn.SoilMoistureSystem
   public interface ISoilMoistureSimulationController
   {
     void ResetSimulation();
+  }
+
+  public class SoilMoistureSimulationController : SimulationController, ISoilMoistureSimulationController
+  {
+    public int SimulatedSteps { get; private set; }
+
+    protected override void TickSimulation() => SimulatedSteps++;
+
+    protected override void Reset() => SimulatedSteps = 0;
+  }
+
+  [Context("Game")]
+  internal class SoilMoistureSystemConfigurator : Configurator
+  {
+    protected override void Configure()
+    {
+      Bind<SoilMoistureSimulationController>().AsSingleton();
+      Bind<ISoilMoistureSimulationController>().To<SoilMoistureSimulationController>().AsSingleton();
+    }
   }
 }
 

@@ -21,6 +21,8 @@ namespace UnityEngine.UIElements
 
     public Style style { get; } = new();
 
+    public int childCount => _children.Count;
+
     public void Add(VisualElement child) => _children.Add(child);
 
     public void Remove(VisualElement child) => _children.Remove(child);

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the engine's object model: named objects that test true while they exist, game
  * objects that hold their components, components that find their siblings, and transforms that
- * know their parent.
+ * know their parent and children.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -27,14 +27,22 @@ namespace UnityEngine
 
     public void SetActive(bool value) => activeSelf = value;
 
-    public T AddComponent<T>() where T : Component, new()
+    public T AddComponent<T>() where T : Component, new() => (T)AddComponent(typeof(T));
+
+    public Component AddComponent(System.Type componentType)
     {
-      T component = new() { gameObject = this };
+      Component component = (Component)System.Activator.CreateInstance(componentType, true);
+      component.gameObject = this;
       _components.Add(component);
       return component;
     }
 
     public T GetComponent<T>() => _components.OfType<T>().FirstOrDefault();
+
+    public T[] GetComponents<T>() => _components.OfType<T>().ToArray();
+
+    public T[] GetComponentsInChildren<T>() =>
+        GetComponents<T>().Concat(transform.Children.SelectMany(child => child.gameObject.GetComponentsInChildren<T>())).ToArray();
   }
 
   public class Component : Object
@@ -57,7 +65,22 @@ namespace UnityEngine
 
   public class Transform : Component
   {
-    public Transform parent { get; set; }
+    private readonly List<Transform> _children = new();
+
+    private Transform _parent;
+
+    public Transform parent
+    {
+      get => _parent;
+      set
+      {
+        _parent?._children.Remove(this);
+        _parent = value;
+        value?._children.Add(this);
+      }
+    }
+
+    internal IEnumerable<Transform> Children => _children;
 
     public Vector3 localPosition { get; private set; }
 
