@@ -5,8 +5,9 @@
  * entity panel and tool panel modules, and the methods of the dev modules, to the host. A tick
  * ticks its tickable singletons, in the map editor only those marked as map editor tickable.
  * Entities are game objects: their components get the template decorators, then their [Inject]
- * methods and Awake run. The host carries construction state, selection, preview selection and
- * preview validation to their listeners, and runs the entity post-loaders after entities load.
+ * methods and Awake run; serialized fields are filled as loading a prefab fills them. The host
+ * carries construction state, selection, preview selection and preview validation to their
+ * listeners, and runs the entity post-loaders after entities load.
  */
 using System;
 using System.Collections.Generic;
@@ -180,6 +181,13 @@ namespace Host
 
     public void PreviewUnselect(GameObject preview) =>
         Array.ForEach(preview.GetComponents<IPreviewSelectionListener>(), listener => listener.OnPreviewUnselect());
+
+    /// <summary>
+    /// Fills a serialized field of a component, as the engine does when it loads the prefab that
+    /// holds the component.
+    /// </summary>
+    public static void SetSerializedField(Component component, string field, object value) =>
+        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
 
     public bool ValidatePreviews(IReadOnlyList<Preview> previews, out string errorMessage)
     {
