@@ -23,5 +23,15 @@ namespace Tests
       Assert.Equal(Directions3D.North | Directions3D.West | Directions3D.Down, blocks[0].ConnectableDirections);
       Assert.Equal(Directions3D.North | Directions3D.East | Directions3D.South | Directions3D.Up, blocks[1].ConnectableDirections);
     }
+
+    [Fact]
+    public void WithoutEntranceEverySideOfALoneBlockConnects()
+    {
+      BlockObjectSpec spec = new GameObject().AddComponent<BlockObjectSpec>();
+      spec.Blocks.Add(new Block(new Vector3Int(0, 0, 0), BlockOccupations.Bottom, MatterBelow.Ground, BlockStackable.BlockObject));
+
+      Assert.Equal(Directions3D.North | Directions3D.East | Directions3D.South | Directions3D.West | Directions3D.Down | Directions3D.Up,
+          ConnectableBlockCalculator.GenerateConnectableBlocks(spec).Single().ConnectableDirections);
+    }
   }
 }

@@ -1,7 +1,7 @@
 /*
- * Stand-in for the engine's UI tree: elements hold named children, find named descendants, keep
- * an inline style and a class list, and run the callbacks registered for an event type when an
- * event of that type is sent to them.
+ * Stand-in for the engine's UI tree: elements hold named children, list them, find named
+ * descendants, keep an inline style and a class list, and run the callbacks registered for an
+ * event type when an event of that type is sent to them.
  */
 using System;
 using System.Collections.Generic;
@@ -22,6 +22,8 @@ namespace UnityEngine.UIElements
     public Style style { get; } = new();
 
     public int childCount => _children.Count;
+
+    public IEnumerable<VisualElement> Children() => _children;
 
     public void Add(VisualElement child) => _children.Add(child);
 

@@ -1,6 +1,7 @@
 /*
  * Stand-in for the engine's animator: one layer whose current state has a name hash, a length and
- * a normalized time that Update advances while the animator is enabled. It has no transitions.
+ * a normalized time that Update advances while the animator is enabled. It has no transitions. The
+ * state stands for the prefab's animator controller and is filled as a serialized field.
  */
 namespace UnityEngine
 {
