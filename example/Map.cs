@@ -1,14 +1,20 @@
 /*
  * Builds the contexts and the entities of the small map that the start and the tests use: placed
- * block objects, and building pieces whose cluster element spec is filled with their generated
- * connectable blocks, as loading their prefab would fill it.
+ * block objects, building pieces whose cluster element spec is filled with their generated
+ * connectable blocks, as loading their prefab would fill it, mechanical nodes and user tail
+ * patterns. It also reads back what the start and the tests look at: shown elements, pattern
+ * buttons and cluster members.
  */
+using System.IO;
 using System.Linq;
 using Host;
 using Timberborn.BlockSystem;
 using Timberborn.Buildings;
 using Timberborn.Clusters;
+using Timberborn.MechanicalSystem;
+using Timberborn.TailDecalSystem;
 using UnityEngine;
+using UnityEngine.UIElements;
 
 namespace Example
 {
@@ -37,9 +43,41 @@ namespace Example
     {
       GameObject piece = Placed(name, x, y, finished, Bottom(0));
       piece.AddComponent<BuildingModel>();
-      Context.SetSerializedField(piece.AddComponent<ClusterElementSpec>(), "_connectableBlocks",
-          ConnectableBlockCalculator.GenerateConnectableBlocks(piece.GetComponent<BlockObjectSpec>()).ToList());
+      AddClusterElementSpec(piece);
       return piece;
     }
+
+    public static ClusterElementSpec AddClusterElementSpec(GameObject entity)
+    {
+      ClusterElementSpec spec = entity.AddComponent<ClusterElementSpec>();
+      Context.SetSerializedField(spec, "_connectableBlocks",
+          ConnectableBlockCalculator.GenerateConnectableBlocks(entity.GetComponent<BlockObjectSpec>()).ToList());
+      return spec;
+    }
+
+    public static MechanicalNode Node(bool shaft = false, bool generator = false)
+    {
+      MechanicalNode node = new GameObject().AddComponent<MechanicalNode>();
+      node.IsShaft = shaft;
+      node.IsGenerator = generator;
+      return node;
+    }
+
+    public static void AddPattern(string id) =>
+        File.WriteAllBytes(Path.Combine(UserTailDecalTextureRepository.UserTailsDirectory, id + ".png"), []);
+
+    public static bool Shown(VisualElement element) => element.style.display == DisplayStyle.Flex;
+
+    public static VisualElement[] PatternButtons(VisualElement section) => section.Q<VisualElement>("ButtonContainer").Children().ToArray();
+
+    public static string PatternOf(VisualElement button) => button.Q<Button>("TextureButton").style.backgroundImage.texture.name;
+
+    public static string FrameOf(VisualElement button)
+    {
+      VisualElement frame = button.Q<VisualElement>("Frame");
+      return !Shown(frame) ? "none" : frame.ClassListContains("tail-decal-button__frame--fade") ? "faded" : "solid";
+    }
+
+    public static string Members(Cluster cluster) => string.Concat(cluster.ClusterElements.Select(element => element.gameObject.name).Order());
   }
 }

@@ -29,8 +29,8 @@ using UnityEngine.UIElements;
 
 Directory.CreateDirectory(UserTailDecalTextureRepository.UserTailsDirectory);
 Array.ForEach(Directory.GetFiles(UserTailDecalTextureRepository.UserTailsDirectory), File.Delete);
-AddPattern("Dots");
-AddPattern("Stripes");
+Map.AddPattern("Dots");
+Map.AddPattern("Stripes");
 
 Context game = null;
 foreach (string name in new[] { "Game", "MapEditor" })
@@ -48,13 +48,9 @@ foreach (string name in new[] { "Game", "MapEditor" })
   game ??= context;
 }
 
-GameObject building = new() { name = "Platform" };
-BlockObjectSpec blockObjectSpec = building.AddComponent<BlockObjectSpec>();
-blockObjectSpec.Blocks.Add(new Block(new Vector3Int(0, 0, 0), BlockOccupations.Bottom, MatterBelow.Ground, BlockStackable.BlockObject));
-blockObjectSpec.Blocks.Add(new Block(new Vector3Int(1, 0, 0), BlockOccupations.Bottom, MatterBelow.Ground, BlockStackable.BlockObject));
-blockObjectSpec.Entrance = new EntranceBlockSpec(true, new Vector3Int(0, 0, 0), Direction2D.South);
-ClusterElementSpec clusterElementSpec = building.AddComponent<ClusterElementSpec>();
-Context.SetSerializedField(clusterElementSpec, "_connectableBlocks", ConnectableBlockCalculator.GenerateConnectableBlocks(blockObjectSpec).ToList());
+GameObject building = Map.Placed("Platform", 0, 20, false, Map.Bottom(0), Map.Bottom(1));
+building.GetComponent<BlockObjectSpec>().Entrance = new EntranceBlockSpec(true, new Vector3Int(0, 0, 0), Direction2D.South);
+ClusterElementSpec clusterElementSpec = Map.AddClusterElementSpec(building);
 foreach (ConnectableBlock block in clusterElementSpec.ConnectableBlocks)
 {
   Console.WriteLine($"{building.name}: block {block.Coordinates} connects {block.ConnectableDirections}");
@@ -65,7 +61,7 @@ VisualElement tailSection = game.EntityPanel.Q<VisualElement>("TailDecalSupplier
 GameObject rock = new() { name = "Rock" };
 rock.AddComponent<BaseComponent>();
 game.Select(rock);
-Console.WriteLine($"Rock selected: tail patterns shown {Shown(tailSection)}");
+Console.WriteLine($"Rock selected: tail patterns shown {Map.Shown(tailSection)}");
 game.Unselect(rock);
 GameObject beaver = new() { name = "Beaver" };
 TailDecalSupplier supplier = beaver.AddComponent<TailDecalSupplier>();
@@ -74,16 +70,16 @@ body.AddComponent<BaseComponent>();
 body.transform.parent = beaver.transform;
 game.Select(body);
 PrintPatterns("Beaver selected");
-PatternButtons()[1].Q<Button>("TextureButton").SendEvent(new ClickEvent());
-PatternButtons()[0].Q<Button>("TextureButton").SendEvent(new MouseEnterEvent());
+Map.PatternButtons(tailSection)[1].Q<Button>("TextureButton").SendEvent(new ClickEvent());
+Map.PatternButtons(tailSection)[0].Q<Button>("TextureButton").SendEvent(new MouseEnterEvent());
 PrintPatterns("Second clicked, first hovered");
 tailSection.Q<Button>("BrowseButton").SendEvent(new ClickEvent());
 File.Delete(Path.Combine(UserTailDecalTextureRepository.UserTailsDirectory, "Dots.png"));
-AddPattern("Waves");
+Map.AddPattern("Waves");
 tailSection.Q<Button>("RefreshButton").SendEvent(new ClickEvent());
 PrintPatterns("Dots removed, Waves added, refreshed");
 game.Unselect(body);
-Console.WriteLine($"Beaver unselected: tail patterns shown {Shown(tailSection)}");
+Console.WriteLine($"Beaver unselected: tail patterns shown {Map.Shown(tailSection)}");
 
 // Soil moisture simulation, which the first tick stepped once.
 SoilMoistureSimulationController soilMoisture = game.Get<SoilMoistureSimulationController>();
@@ -102,7 +98,6 @@ Console.WriteLine($"Soil moisture at speed 1: {soilMoisture.SimulatedSteps} step
 // Bottom matching: the platform is placed, and a lamp needs it below.
 building.AddComponent<PrefabSpec>().Name = "Platform";
 building.AddComponent<LabeledEntitySpec>().DisplayNameLocKey = "Buildings.Platform.DisplayName";
-building.AddComponent<BlockObject>().Coordinates = new Vector3Int(0, 20, 0);
 game.Get<PrefabNameMapper>().Add(building.GetComponent<PrefabSpec>());
 game.LoadEntities(building);
 foreach (int x in new[] { 1, 4 })
@@ -133,16 +128,16 @@ foreach (GameObject preview in new[] { Map.Piece("Preview beside A", 0, 6, false
 {
   game.InitializeEntity(preview);
   game.PreviewSelect(preview);
-  PrintHighlights($"{preview.name} selected, hint shown {Shown(hint)}");
+  PrintHighlights($"{preview.name} selected, hint shown {Map.Shown(hint)}");
   game.PreviewUnselect(preview);
-  PrintHighlights($"{preview.name} unselected, hint shown {Shown(hint)}");
+  PrintHighlights($"{preview.name} unselected, hint shown {Map.Shown(hint)}");
 }
 
 // Mechanical connectors of A: its horizontal transputs meet a shaft, a generator and a plain node.
 Transput[] transputs = a.GetComponent<MechanicalNode>().Transputs.Where(transput => transput.Direction3D.IsHorizontal()).ToArray();
-transputs[0].Connect(Node(shaft: true));
-transputs[1].Connect(Node(generator: true));
-transputs[2].Connect(Node());
+transputs[0].Connect(Map.Node(shaft: true));
+transputs[1].Connect(Map.Node(generator: true));
+transputs[2].Connect(Map.Node());
 PrintConnectors("shaft, generator and plain node connected");
 transputs[0].Disconnect();
 PrintConnectors("shaft disconnected");
@@ -168,40 +163,20 @@ foreach (Animator animator in windmill.GetComponentsInChildren<Animator>())
   Console.WriteLine($"; set to 1.5 s: time {decorator.Time}, finished {decorator.PlayingFinished}");
 }
 
-void AddPattern(string id) => File.WriteAllBytes(Path.Combine(UserTailDecalTextureRepository.UserTailsDirectory, id + ".png"), []);
-
-static bool Shown(VisualElement element) => element.style.display == DisplayStyle.Flex;
-
-VisualElement[] PatternButtons() => tailSection.Q<VisualElement>("ButtonContainer").Children().ToArray();
-
 void PrintPatterns(string step)
 {
-  string buttons = string.Join(", ", PatternButtons().Select(button =>
-  {
-    VisualElement frame = button.Q<VisualElement>("Frame");
-    string frameState = !Shown(frame) ? "no frame" : frame.ClassListContains("tail-decal-button__frame--fade") ? "faded frame" : "frame";
-    return $"{button.Q<Button>("TextureButton").style.backgroundImage.texture.name} {frameState}";
-  }));
-  Console.WriteLine($"{step}: tail patterns shown {Shown(tailSection)}, active {supplier.ActiveDecalId ?? "none"}, buttons {buttons}");
+  string buttons = string.Join(", ", Map.PatternButtons(tailSection).Select(button => $"{Map.PatternOf(button)} frame {Map.FrameOf(button)}"));
+  Console.WriteLine($"{step}: tail patterns shown {Map.Shown(tailSection)}, active {supplier.ActiveDecalId ?? "none"}, buttons {buttons}");
 }
 
 void PrintClusters(string step)
 {
-  string Members(Cluster cluster) => string.Join("", cluster.ClusterElements.Select(element => element.gameObject.name).Order());
   ClusterElement[] elements = new[] { a, b, c }.Select(piece => piece.GetComponent<ClusterElement>()).ToArray();
-  Console.WriteLine($"{step}: finished clusters {string.Join(" ", elements.Select(element => Members(element.FinishedCluster)).Distinct().Where(members => members != ""))}, unfinished clusters {string.Join(" ", elements.Select(element => Members(element.UnfinishedCluster)).Distinct())}");
+  Console.WriteLine($"{step}: finished clusters {string.Join(" ", elements.Select(element => Map.Members(element.FinishedCluster)).Distinct().Where(members => members != ""))}, unfinished clusters {string.Join(" ", elements.Select(element => Map.Members(element.UnfinishedCluster)).Distinct())}");
 }
 
 void PrintHighlights(string step) =>
     Console.WriteLine($"{step}: highlighted {string.Join(", ", highlighter.SecondaryHighlights.Select(highlight => $"{highlight.Key.gameObject.name} in {highlight.Value}").DefaultIfEmpty("none"))}");
-
-static MechanicalNode Node(bool shaft = false, bool generator = false)
-{
-  MechanicalNode node = new GameObject().AddComponent<MechanicalNode>();
-  node.IsShaft = shaft;
-  node.IsGenerator = generator;
-  return node;
-}
 
 void PrintConnectors(string step)
 {

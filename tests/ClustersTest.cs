@@ -24,13 +24,13 @@ namespace Tests
       GameObject a = Map.Piece("A", 0, 0, true), b = Map.Piece("B", 1, 0, true), c = Map.Piece("C", 2, 0, true);
       GameObject apart = Map.Piece("D", 5, 0, true);
       _game.LoadEntities(a, b, c, apart);
-      Assert.Equal("ABC", Members(Element(a).FinishedCluster));
-      Assert.Equal("D", Members(Element(apart).FinishedCluster));
+      Assert.Equal("ABC", Map.Members(Element(a).FinishedCluster));
+      Assert.Equal("D", Map.Members(Element(apart).FinishedCluster));
 
       _game.SetFinished(b, false);
-      Assert.Equal("A", Members(Element(a).FinishedCluster));
-      Assert.Equal("C", Members(Element(c).FinishedCluster));
-      Assert.Equal("ABC", Members(Element(a).UnfinishedCluster));
+      Assert.Equal("A", Map.Members(Element(a).FinishedCluster));
+      Assert.Equal("C", Map.Members(Element(c).FinishedCluster));
+      Assert.Equal("ABC", Map.Members(Element(a).UnfinishedCluster));
     }
 
     [Fact]
@@ -75,9 +75,9 @@ namespace Tests
       Transform[] connectors = a.GetComponent<BuildingModel>().FinishedModel.transform.Children.ToArray();
       Assert.Equal(transputs.Length, connectors.Length);
 
-      transputs[0].Connect(Node(shaft: true));
-      transputs[1].Connect(Node(generator: true));
-      transputs[2].Connect(Node());
+      transputs[0].Connect(Map.Node(shaft: true));
+      transputs[1].Connect(Map.Node(generator: true));
+      transputs[2].Connect(Map.Node());
       Assert.Equal(new[] { true, true, false, false }, connectors.Select(connector => connector.gameObject.activeSelf));
       transputs[0].Disconnect();
       Assert.Equal(new[] { false, true, false, false }, connectors.Select(connector => connector.gameObject.activeSelf));
@@ -85,16 +85,6 @@ namespace Tests
 
     private static ClusterElement Element(GameObject piece) => piece.GetComponent<ClusterElement>();
 
-    private static string Members(Cluster cluster) => string.Concat(cluster.ClusterElements.Select(element => element.gameObject.name).Order());
-
     private string Highlighted() => string.Concat(_game.Get<Highlighter>().SecondaryHighlights.Keys.Select(element => element.gameObject.name).Order());
-
-    private static MechanicalNode Node(bool shaft = false, bool generator = false)
-    {
-      MechanicalNode node = new GameObject().AddComponent<MechanicalNode>();
-      node.IsShaft = shaft;
-      node.IsGenerator = generator;
-      return node;
-    }
   }
 }

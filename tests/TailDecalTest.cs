@@ -27,8 +27,8 @@ namespace Tests
     {
       Directory.CreateDirectory(UserTails);
       Array.ForEach(Directory.GetFiles(UserTails), File.Delete);
-      AddPattern("Dots");
-      AddPattern("Stripes");
+      Map.AddPattern("Dots");
+      Map.AddPattern("Stripes");
       _game = Map.Load("Game");
       _section = _game.EntityPanel.Q<VisualElement>("TailDecalSupplierFragment");
       GameObject beaver = new();
@@ -43,22 +43,22 @@ namespace Tests
       GameObject rock = new();
       rock.AddComponent<BaseComponent>();
       _game.Select(rock);
-      Assert.False(Shown(_section));
+      Assert.False(Map.Shown(_section));
       _game.Unselect(rock);
 
       _game.Select(_body);
-      VisualElement[] buttons = Buttons();
-      Assert.True(Shown(_section));
-      Assert.Equal(new[] { "Dots", "Stripes" }, buttons.Select(PatternOf));
+      VisualElement[] buttons = Map.PatternButtons(_section);
+      Assert.True(Map.Shown(_section));
+      Assert.Equal(new[] { "Dots", "Stripes" }, buttons.Select(Map.PatternOf));
       buttons[1].Q<Button>("TextureButton").SendEvent(new ClickEvent());
       buttons[0].Q<Button>("TextureButton").SendEvent(new MouseEnterEvent());
       Assert.Equal("Stripes", _supplier.ActiveDecalId);
-      Assert.Equal(new[] { "faded", "solid" }, buttons.Select(FrameOf));
+      Assert.Equal(new[] { "faded", "solid" }, buttons.Select(Map.FrameOf));
       buttons[0].Q<Button>("TextureButton").SendEvent(new MouseOutEvent());
-      Assert.Equal(new[] { "none", "solid" }, buttons.Select(FrameOf));
+      Assert.Equal(new[] { "none", "solid" }, buttons.Select(Map.FrameOf));
 
       _game.Unselect(_body);
-      Assert.False(Shown(_section));
+      Assert.False(Map.Shown(_section));
     }
 
     [Fact]
@@ -78,27 +78,13 @@ namespace Tests
       _game.Select(_body);
       _supplier.SetActiveDecal("Stripes");
       File.Delete(Path.Combine(UserTails, "Dots.png"));
-      AddPattern("Waves");
+      Map.AddPattern("Waves");
       _section.Q<Button>("RefreshButton").SendEvent(new ClickEvent());
-      VisualElement[] buttons = Buttons();
-      Assert.Equal(new[] { "Stripes", "Waves" }, buttons.Select(PatternOf));
-      Assert.Equal(new[] { "solid", "none" }, buttons.Select(FrameOf));
+      VisualElement[] buttons = Map.PatternButtons(_section);
+      Assert.Equal(new[] { "Stripes", "Waves" }, buttons.Select(Map.PatternOf));
+      Assert.Equal(new[] { "solid", "none" }, buttons.Select(Map.FrameOf));
       buttons[1].Q<Button>("TextureButton").SendEvent(new ClickEvent());
       Assert.Equal("Waves", _supplier.ActiveDecalId);
-    }
-
-    private static void AddPattern(string id) => File.WriteAllBytes(Path.Combine(UserTails, id + ".png"), []);
-
-    private static bool Shown(VisualElement element) => element.style.display == DisplayStyle.Flex;
-
-    private VisualElement[] Buttons() => _section.Q<VisualElement>("ButtonContainer").Children().ToArray();
-
-    private static string PatternOf(VisualElement button) => button.Q<Button>("TextureButton").style.backgroundImage.texture.name;
-
-    private static string FrameOf(VisualElement button)
-    {
-      VisualElement frame = button.Q<VisualElement>("Frame");
-      return !Shown(frame) ? "none" : frame.ClassListContains("tail-decal-button__frame--fade") ? "faded" : "solid";
     }
   }
 }
