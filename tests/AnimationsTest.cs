@@ -27,6 +27,7 @@ namespace Tests
       Assert.Equal((2f, false), (animator.Time, animator.PlayingFinished));
       blades.Update(1);
       Assert.Equal((4f, true), (animator.Time, animator.PlayingFinished));
+      Assert.Equal(1f, animator.RepeatedTime, 0.0001f);
       animator.SetTime(1.5f);
       Assert.Equal((1.5f, false), (animator.Time, animator.PlayingFinished));
     }

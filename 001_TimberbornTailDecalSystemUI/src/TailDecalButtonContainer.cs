@@ -1,8 +1,8 @@
 /*
  * Keeps one button per pattern id listed by the service inside the panel's ButtonContainer
  * element. It passes Show and Clear on to every button, so all of them follow the same supplier.
- * Rebuild replaces the whole set, so buttons built before a reload are dropped from both the list
- * and the UI.
+ * Rebuild replaces the whole set, so buttons built before a reload are cleared and dropped from
+ * both the list and the UI.
  */
 using System.Collections.Generic;
 using Timberborn.Common;
@@ -72,6 +72,7 @@ namespace Timberborn.TailDecalSystemUI
         {
             foreach (TailDecalButton tailDecalButton in _tailDecalButtons)
             {
+                tailDecalButton.Clear();
                 _root.Remove(tailDecalButton.Root);
             }
             _tailDecalButtons.Clear();

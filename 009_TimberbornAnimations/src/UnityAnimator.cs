@@ -22,8 +22,8 @@ namespace Timberborn.Animations
         /// does not count as finished.
         /// </summary>
         public bool PlayingFinished => _animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 1 && !_animator.IsInTransition(0);
-        public float Time => _animator.playbackTime;
-        public float RepeatedTime => _animator.playbackTime;
+        public float Time => _animator.GetCurrentAnimatorStateInfo(0).normalizedTime * AnimationLength;
+        public float RepeatedTime => _animator.GetCurrentAnimatorStateInfo(0).normalizedTime % 1 * AnimationLength;
 
         public void Awake()
         {

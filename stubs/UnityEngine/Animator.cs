@@ -20,8 +20,6 @@ namespace UnityEngine
 
     public float speed { get; set; } = 1;
 
-    public float playbackTime => _state.normalizedTime * _state.length;
-
     public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => _state;
 
     public bool IsInTransition(int layerIndex) => false;
