@@ -8,11 +8,11 @@ using Timberborn.BlockSystem;
 namespace Timberborn.BottomMatching
 {
     [Context("Game")]
-    internal class BottomMatchingConfigurator : global::Bindito.Core.Configurator
+    internal class BottomMatchingConfigurator : Configurator
     {
         protected override void Configure()
         {
-            this.MultiBind<global::Timberborn.BlockSystem.IPreviewsValidator>().To<global::Timberborn.BottomMatching.BottomMatchingPrefabPreviewsValidator>().AsSingleton();
+            MultiBind<IPreviewsValidator>().To<BottomMatchingPrefabPreviewsValidator>().AsSingleton();
         }
     }
 }

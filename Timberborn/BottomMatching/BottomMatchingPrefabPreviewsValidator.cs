@@ -6,103 +6,103 @@
  * loop, and GetErrorMessage puts the required building's translated display name into the refusal
  * text.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Timberborn.BlockSystem;
+using Timberborn.EntitySystem;
 using Timberborn.Localization;
 using Timberborn.PrefabSystem;
 using UnityEngine;
 
 namespace Timberborn.BottomMatching
 {
-    internal class BottomMatchingPrefabPreviewsValidator : global::Timberborn.BlockSystem.IPreviewsValidator
+    internal class BottomMatchingPrefabPreviewsValidator : IPreviewsValidator
     {
         public BottomMatchingPrefabPreviewsValidator(
-            global::Timberborn.BlockSystem.IBlockService blockService,
-            global::Timberborn.Localization.ILoc loc,
-            global::Timberborn.PrefabSystem.PrefabNameMapper prefabNameMapper)
+            IBlockService blockService,
+            ILoc loc,
+            PrefabNameMapper prefabNameMapper)
         {
-            this._blockService = blockService;
-            this._loc = loc;
-            this._prefabNameMapper = prefabNameMapper;
+            _blockService = blockService;
+            _loc = loc;
+            _prefabNameMapper = prefabNameMapper;
         }
 
         public bool PreviewsAreValid(
-          IReadOnlyList<global::Timberborn.BlockSystem.Preview> previews,
+          IReadOnlyList<Preview> previews,
           out string errorMessage)
         {
             // Previews without the spec are skipped, so an empty list or one with no spec passes
             // with a null message.
-            foreach (global::Timberborn.BlockSystem.Preview preview in ((IEnumerable<global::Timberborn.BlockSystem.Preview>)previews))
+            foreach (Preview preview in previews)
             {
-                global::Timberborn.BottomMatching.BottomMatchingPrefabSpec component = preview.GetComponentFast<global::Timberborn.BottomMatching.BottomMatchingPrefabSpec>();
-                if (component != null && !this.IsValid(component))
+                BottomMatchingPrefabSpec bottomMatchingPrefabSpec = preview.GetComponentFast<BottomMatchingPrefabSpec>();
+                if (bottomMatchingPrefabSpec != null && !IsValid(bottomMatchingPrefabSpec))
                 {
-                    errorMessage = this.GetErrorMessage(component);
+                    errorMessage = GetErrorMessage(bottomMatchingPrefabSpec);
                     return false;
                 }
             }
-            errorMessage = (string)null;
+            errorMessage = null;
             return true;
         }
 
         private bool IsValid(
-          global::Timberborn.BottomMatching.BottomMatchingPrefabSpec bottomMatchingPrefabSpec)
+          BottomMatchingPrefabSpec bottomMatchingPrefabSpec)
         {
             string requiredPrefabAtBottomName = bottomMatchingPrefabSpec.RequiredPrefabAtBottomName;
-            global::Timberborn.BlockSystem.BlockObject component1 = bottomMatchingPrefabSpec.GetComponentFast<BlockObject>();
-            global::Timberborn.PrefabSystem.PrefabSpec bottomObjectComponentAt = this._blockService.GetBottomObjectComponentAt<global::Timberborn.PrefabSystem.PrefabSpec>(component1.CoordinatesAtBaseZ);
-            // The bool cast uses Unity's null check, so a missing or destroyed object below fails
+            BlockObject blockObject = bottomMatchingPrefabSpec.GetComponentFast<BlockObject>();
+            PrefabSpec bottomPrefabSpec = _blockService.GetBottomObjectComponentAt<PrefabSpec>(blockObject.CoordinatesAtBaseZ);
+            // The bool test uses Unity's null check, so a missing or destroyed object below fails
             // just like a wrong prefab name.
-            if (!(bool)(UnityEngine.Object)bottomObjectComponentAt || !bottomObjectComponentAt.IsNamed(requiredPrefabAtBottomName))
+            if (!bottomPrefabSpec || !bottomPrefabSpec.IsNamed(requiredPrefabAtBottomName))
                 return false;
-            global::Timberborn.BlockSystem.PositionedBlocks positionedBlocks = bottomObjectComponentAt.GetComponentFast<BlockObject>().PositionedBlocks;
+            PositionedBlocks positionedBlocks = bottomPrefabSpec.GetComponentFast<BlockObject>().PositionedBlocks;
             // The name match alone is not enough; the lower object must also cover every relevant
             // base cell of the preview.
-            return IsValid(component1, positionedBlocks);
+            return IsValid(blockObject, positionedBlocks);
         }
 
-        static private bool IsValid(BlockObject blockObject, PositionedBlocks positionedBlocks)
+        private static bool IsValid(BlockObject blockObject, PositionedBlocks positionedBlocks)
         {
             // The flag makes a preview with no qualifying base blocks fail instead of passing
             // vacuously.
-            bool flag = false;
+            bool hasPreviewCoordinates = false;
             foreach (Vector3Int previewCoordinate in GetPreviewCoordinates(blockObject))
             {
                 // Example: a 2x2 base with four top or corner blocks passes only if all four
                 // coordinates are among the lower object's occupied cells; one gap returns false.
-                if (!positionedBlocks.GetOccupiedCoordinates().Contains<Vector3Int>(previewCoordinate))
+                if (!positionedBlocks.GetOccupiedCoordinates().Contains(previewCoordinate))
                     return false;
-                flag = true;
+                hasPreviewCoordinates = true;
             }
-            return flag;
+            return hasPreviewCoordinates;
         }
 
-        static private IEnumerable<Vector3Int> GetPreviewCoordinates(BlockObject blockObject)
+        private static IEnumerable<Vector3Int> GetPreviewCoordinates(BlockObject blockObject)
         {
             // Only blocks on the preview's lowest level, its anchor z plus BaseZ, take part in the
             // coverage check.
             int baseZ = blockObject.Coordinates.z + blockObject.BaseZ;
-            return ((IEnumerable<Block>)blockObject.PositionedBlocks.GetOccupiedBlocks())
-            .Where<Block>((Func<Block, bool>)(block => block.Coordinates.z == baseZ && block.Occupation.IsTopOrCornersOrBoth()))
-            .Select<Block, Vector3Int>((Func<Block, Vector3Int>)(block => block.Coordinates));
+            return blockObject.PositionedBlocks.GetOccupiedBlocks()
+            .Where(block => block.Coordinates.z == baseZ && block.Occupation.IsTopOrCornersOrBoth())
+            .Select(block => block.Coordinates);
         }
 
         private string GetErrorMessage(
-          global::Timberborn.BottomMatching.BottomMatchingPrefabSpec bottomMatchingPrefabSpec)
+          BottomMatchingPrefabSpec bottomMatchingPrefabSpec)
         {
             // The required prefab name is resolved to its prefab so its label key can be
             // translated.
-            string key = this._prefabNameMapper.GetPrefab(bottomMatchingPrefabSpec.RequiredPrefabAtBottomName).GetComponentFast<global::Timberborn.EntitySystem.LabeledEntitySpec>().DisplayNameLocKey;
-            string displayName = this._loc.T(key);
+            string key = _prefabNameMapper.GetPrefab(bottomMatchingPrefabSpec.RequiredPrefabAtBottomName).GetComponentFast<LabeledEntitySpec>().DisplayNameLocKey;
+            string displayName = _loc.T(key);
             // The translated building name is the single argument to the message template.
-            return this._loc.T<string>(UnsuitableBuildingBelowLocKey, displayName);
+            return _loc.T(UnsuitableBuildingBelowLocKey, displayName);
         }
 
-        private readonly global::Timberborn.BlockSystem.IBlockService _blockService;
-        private readonly global::Timberborn.Localization.ILoc _loc;
-        private readonly global::Timberborn.PrefabSystem.PrefabNameMapper _prefabNameMapper;
-        static private readonly string UnsuitableBuildingBelowLocKey = "Buildings.UnsuitableBuildingBelow";
+        private readonly IBlockService _blockService;
+        private readonly ILoc _loc;
+        private readonly PrefabNameMapper _prefabNameMapper;
+        private static readonly string UnsuitableBuildingBelowLocKey = "Buildings.UnsuitableBuildingBelow";
     }
 }
