@@ -2,7 +2,6 @@
  * Supplies a dev-menu definition with one entry, which calls ResetSimulation on the controller
  * received through the constructor.
  */
-using System;
 using Timberborn.Debugging;
 using Timberborn.SoilMoistureSystem;
 
@@ -21,6 +20,6 @@ internal class SoilMoistureSystemUIDevModule : IDevModule
     /// Every call builds a new definition, but each one wraps the same stored controller.
     /// </summary>
     public DevModuleDefinition GetDefinition() => new DevModuleDefinition.Builder()
-      .AddMethod(DevMethod.Create("Soil moisture: Reset", new Action(_soilMoistureSimulationController.ResetSimulation)))
+      .AddMethod(DevMethod.Create("Soil moisture: Reset", _soilMoistureSimulationController.ResetSimulation))
       .Build();
 }

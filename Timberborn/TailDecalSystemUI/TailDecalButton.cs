@@ -99,9 +99,9 @@ namespace Timberborn.TailDecalSystemUI
             // The frame shows when the button is hovered or selected, and fades only for hover
             // alone. Hovered but not selected gives a faded frame, selected gives a solid frame
             // whether hovered or not, and neither hides it.
-            bool flag = _tailDecalSupplier && _decalId == _tailDecalSupplier.ActiveDecalId;
-            _frame.ToggleDisplayStyle(_isHovered || flag);
-            _frame.EnableInClassList(FrameFadeClass, _isHovered && !flag);
+            bool isSelected = _tailDecalSupplier && _decalId == _tailDecalSupplier.ActiveDecalId;
+            _frame.ToggleDisplayStyle(_isHovered || isSelected);
+            _frame.EnableInClassList(FrameFadeClass, _isHovered && !isSelected);
         }
     }
 }

@@ -44,9 +44,9 @@ namespace Timberborn.TailDecalSystemUI
             // Old buttons are removed first so a rebuild does not stack a second copy of every
             // pattern; the new buttons have no supplier until Show is called.
             RemoveButtons();
-            foreach (string allDecal in _tailDecalService.GetAllDecals())
+            foreach (string decalId in _tailDecalService.GetAllDecals())
             {
-                TailDecalButton tailDecalButton = _tailDecalButtonFactory.CreateButton(allDecal);
+                TailDecalButton tailDecalButton = _tailDecalButtonFactory.CreateButton(decalId);
                 _tailDecalButtons.Add(tailDecalButton);
                 _root.Add(tailDecalButton.Root);
             }

@@ -63,7 +63,7 @@ namespace Timberborn.TailDecalSystemUI
         {
             _tailDecalSupplier = entity.GetComponentInParent<TailDecalSupplier>();
             // Entities without a supplier leave the section hidden and unregistered.
-            if ((bool)_tailDecalSupplier)
+            if (_tailDecalSupplier)
             {
                 _tailDecalButtonContainer.Show(_tailDecalSupplier);
                 _root.ToggleDisplayStyle(true);

@@ -9,7 +9,7 @@ using Timberborn.EntityPanelSystem;
 namespace Timberborn.TailDecalSystemUI
 {
     [Context("Game")]
-    internal class TailDecalSystemUIConfigurator : Bindito.Core.Configurator
+    internal class TailDecalSystemUIConfigurator : Configurator
     {
         protected override void Configure()
         {
