@@ -87,11 +87,11 @@ namespace Timberborn.Clusters
 
     private void VisitNeighbors(ClusterElement clusterElement, Cluster cluster)
     {
-      foreach (var neighborCluster in _finished ? clusterElement.GetEnabledNeighborClusterElements() : clusterElement.GetNeighborClusterElements())
+      foreach (var neighborClusterElement in _finished ? clusterElement.GetEnabledNeighborClusterElements() : clusterElement.GetNeighborClusterElements())
       {
-        if (_clusterElements.Contains(neighborCluster))
+        if (_clusterElements.Contains(neighborClusterElement))
         {
-          ProcessElementAndVisitNeighbors(cluster, neighborCluster);
+          ProcessElementAndVisitNeighbors(cluster, neighborClusterElement);
         }
       }
     }

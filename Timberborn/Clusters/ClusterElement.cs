@@ -97,8 +97,7 @@ namespace Timberborn.Clusters
     /// </summary>
     public void CalculateConnectableSides()
     {
-      ReadOnlyList<ConnectableBlock> connectableBlocks = _clusterElementSpec.ConnectableBlocks;
-      ConnectableSides = connectableBlocks.SelectMany(CalculateConnectableSides).ToImmutableArray();
+      ConnectableSides = _clusterElementSpec.ConnectableBlocks.SelectMany(CalculateConnectableSides).ToImmutableArray();
     }
 
     /// <summary>

@@ -38,8 +38,8 @@ namespace Timberborn.Clusters
     private static Directions3D GetHorizontal(Vector3Int occupiedCoordinates, ICollection<Vector3Int> objectCoords)
     {
       Directions3D directions3D = default;
-      foreach (Vector3Int neighbor4Vector3Int in Deltas.Neighbors4Vector3Int)
-        directions3D |= GetForDelta(occupiedCoordinates, neighbor4Vector3Int, objectCoords);
+      foreach (Vector3Int delta in Deltas.Neighbors4Vector3Int)
+        directions3D |= GetForDelta(occupiedCoordinates, delta, objectCoords);
 
       return directions3D;
     }
@@ -67,10 +67,10 @@ namespace Timberborn.Clusters
     private static Directions3D GetForDelta(Vector3Int occupiedCoordinates, Vector3Int delta,
       ICollection<Vector3Int> objectCoords)
     {
-      Vector3Int currentCoords = occupiedCoordinates + delta;
+      Vector3Int neighborCoords = occupiedCoordinates + delta;
       // Returns no direction when the neighbour belongs to the same object. For blocks at (0,0,0)
       // and (1,0,0), delta (1,0,0) from the first hits the second and gives nothing.
-      return objectCoords.Contains(currentCoords) ? default : Direction3DExtensions.FromOffset(delta).ToDirections3D();
+      return objectCoords.Contains(neighborCoords) ? default : Direction3DExtensions.FromOffset(delta).ToDirections3D();
     }
 
     public static IEnumerable<ConnectableBlock> GenerateConnectableBlocks(BlockObjectSpec blockObjectSpec)

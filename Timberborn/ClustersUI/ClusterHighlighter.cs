@@ -53,7 +53,7 @@ namespace Timberborn.ClustersUI
       if (_anyClusterHighlighted)
       {
         ClusterElement clusterElement = enteredFinishedStateEvent.BlockObject.GetComponentFast<ClusterElement>();
-        if ((bool) clusterElement)
+        if (clusterElement)
         {
           UpdateHighlightedClusterContainingFinishedElement(clusterElement);
         }
@@ -63,10 +63,9 @@ namespace Timberborn.ClustersUI
     public void HighlightCluster(ClusterElement clusterElement, Cluster cluster)
     {
       _anyClusterHighlighted = true;
-      IEnumerable<ClusterElement> clusterElements = cluster.ClusterElements;
       // The passed element is left out, so a selected building is not outlined among its own
       // cluster.
-      HighlightClusterElements(clusterElements.Except(clusterElement.One()));
+      HighlightClusterElements(cluster.ClusterElements.Except(clusterElement.One()));
     }
 
     public void HighlightClusterElements(IEnumerable<ClusterElement> clusterElements)
